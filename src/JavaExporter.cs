@@ -1,0 +1,106 @@
+using System;
+using UnityEngine;
+
+public class JavaExporter : MonoBehaviour 
+{
+	private AppController _appController;
+
+	public int _iTotalLevels = 15;
+	private LevelConfig _configLevel;
+	private TextConfig _configText;
+
+	public int _iActualLevels;
+
+	public string _sPathLevels = "Assets/Resources/Levels/Stage_J2ME/levels";
+	public string _sFinalPath;
+
+	public bool _bExportLevels;
+	public bool _bExportTexts;
+
+	public void Init(AppController _AppController)
+	{
+		_appController = _AppController;	
+	}
+
+	void Update () 
+	{
+		if(_bExportLevels)
+		{
+			// Looks up the controller by object name each time; a renamed or missing object makes
+			// this throw.
+			Init (GameObject.Find ("1.AppController").GetComponent<AppController>());
+			// The toggle is cleared before exporting, so one inspector click runs the export once
+			// rather than every frame.
+			_bExportLevels = !_bExportLevels;
+			StartExportLevels(); 
+		}
+
+		if(_bExportTexts)
+		{
+			Init (GameObject.Find ("1.AppController").GetComponent<AppController>());
+			_bExportTexts = !_bExportTexts;
+			StartExportTexts(); 
+		}
+	}
+
+	public void StartExportLevels()
+	{
+	}
+
+	public void StartExportTexts()
+	{
+		_appController.GetConfigManager().Init();
+		_configText = _appController.GetConfigManager()._confText;
+
+		string[] _langSK = new string[7];
+		string[] _langSK2 = new string[7];
+		string _beginStr = "\n\t<string id=\"\" index=\"\">" ;
+		string _endStr = "\n\t</string>\n";
+		string _result = string.Empty;
+		_langSK[0] = "\n\t\t<sk>";
+		_langSK2[0] = "</sk>";
+
+		_langSK[1] = "\n\t\t<en>";
+		_langSK2[1] = "</en>";
+
+		_langSK[2] = "\n\t\t<de>";
+		_langSK2[2] = "</de>";
+
+		_langSK[3] = "\n\t\t<fr>";
+		_langSK2[3] = "</fr>";
+
+		_langSK[4] = "\n\t\t<pt>";
+		_langSK2[4] = "</pt>";
+
+		_langSK[5] = "\n\t\t<es>";
+		_langSK2[5] = "</es>";
+
+		_langSK[6] = "\n\t\t<it>";
+		_langSK2[6] = "</it>";
+
+		// Dumps a fixed 23 text ids, 0 to 22, whatever the text config holds.
+		for(int i = 0; i < 23; i++) 
+		{
+			_result += _beginStr;
+
+			// Starts at 1, so the sk column (index 0) is never written; only en through it are
+			// dumped.
+			for (int j = 1; j < 7; j++) 
+			{
+				if (i==15) 
+				{
+					// Index 15 skips every language tag, so its entry is only an empty string
+					// element.
+					continue;
+				}
+				_result += _langSK[j];
+				// Newlines become spaces so each translation stays on one line of its tag.
+				_result += _configText.getString(i,j).Replace("\n"," ");
+				_result += _langSK2[j];
+			}
+
+			_result += _endStr;
+		}
+		Debug.Log(_result);
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Unlike WindowLevels, skips base.Init and goes straight to InitComponents.
+/// </summary>
+public class WindowPlanets : Window {
+
+	public override void Init()
+	{
+		InitComponents();
+	}
+}

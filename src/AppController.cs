@@ -519,14 +519,15 @@ public class AppController : MonoBehaviour
 	 */
 	public void buttonSelectLevel(tk2dUIItem _item)
 	{
-		// Locked levels are ignored. A level is playable while its number is no higher than the
-		// unlocked count for the current mode.
+		// Locked levels show the locked message. A level is playable while its number is no higher
+		// than the unlocked count for the current mode.
 		int _iSelectedLevel = _item.transform.transform.GetComponent<ButtonLevel>().GetLevelNum();
 		
 		if(ChangeMode.instance._emode == ChangeMode.mode.challenge)
 		{
 			if(_iSelectedLevel > _scrSceneLevel._iUnlockedLevelsCHALLENGE)
 			{
+				showLockedLevel();
 				return;	
 			}
 		}
@@ -534,6 +535,7 @@ public class AppController : MonoBehaviour
 		{
 			if(_iSelectedLevel > _scrSceneLevel._iUnlockedLevelsSWAP)
 			{
+				showLockedLevel();
 				return;	
 			}
 		}
@@ -541,6 +543,7 @@ public class AppController : MonoBehaviour
 		{
 			if(_iSelectedLevel > _scrSceneLevel._iUnlockedLevelsREVERSE)
 			{
+				showLockedLevel();
 				return;	
 			}
 		}
@@ -851,6 +854,6 @@ public class AppController : MonoBehaviour
 	public ConfigManager GetConfigManager()			{	return _configManager;							}
 	public AppConfig GetConfigApp()					{	return _configManager._confApp;					}
 	public LevelConfig GetConfigLevel()				{	return _configManager._confLevel;				}
-	public TextConfig GetConfigTexts()				{	return null;									}
+	public TextConfig GetConfigTexts()				{	return _configManager._confText;				}
 	public GameConfig GetConfigGame()				{	return _configManager._confGame;				}
 }

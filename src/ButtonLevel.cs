@@ -66,7 +66,7 @@ public class ButtonLevel : Button
 	private void loadProperty()
 	{
 		// Any other mode leaves the flags from the previous load unchanged.
-		if(ChangeMode.instance._emode == ChangeMode.mode.arcade)
+		if(ChangeMode.instance._emode == ChangeMode.mode.challenge)
 		{
 			_bCompleted = SelectionData.LoadLevelCompleted (_iLevelNum);
 			_bUnlocked = SelectionData.LoadLevelUnlocked (_iLevelNum);
@@ -154,7 +154,7 @@ public class ButtonLevel : Button
 			else
 				return (_iLevelStage + "/levelr" + _iLevelNum);
 		}
-		else if(ChangeMode.instance._emode == ChangeMode.mode.arcade)
+		else if(ChangeMode.instance._emode == ChangeMode.mode.challenge)
 		{
 			if(_iLevelStage < 10)
 				return ("0" + _iLevelStage + "/levelc" + _iLevelNum);

@@ -12,7 +12,7 @@ public class ChangeMode : MonoBehaviour {
     [Header("EndGame Border options")]
     public GameObject end_game_border;
 
-    private Vector3 defaultBorder;
+    private Vector3 defaultBorder = new Vector3(0.0f, -10.0f, 0.0f);
 
     public mode _eemode = mode.challenge;
     public Vector3 upper_bounds;

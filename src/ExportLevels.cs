@@ -53,6 +53,7 @@ public class ExportLevels : MonoBehaviour {
 	{
 		// Clears the flag first so the export runs once per request instead of every frame.
 		_bExport = !_bExport;
+		_sExport = "[";
 
 		for(int i = 1; i <= _iTotalLevels; i++)
 		{
@@ -60,8 +61,6 @@ public class ExportLevels : MonoBehaviour {
 			createJSON(_confManager.loadLevelWithPath(getLevelPath(i), false), i);
 		}
 
-		// _sExport is never reset, so a second export appends to the first and yields malformed
-		// text.
 		_sExport += "]";
 
 		Debug.Log(_sExport);
@@ -71,9 +70,9 @@ public class ExportLevels : MonoBehaviour {
 	{
 		string _sLevelPath = string.Empty;
 		// Inverse of the 20-per-stage rule, e.g. level 45 gives stage ((44)/20)+1 = 3, path
-		// "03/levelc45" in arcade.
+		// "03/levelc45" in challenge.
 		int _iNextLevel = ((_iLevel - 1) / 20) + 1;
-		if(ChangeMode.instance._emode == ChangeMode.mode.arcade)
+		if(ChangeMode.instance._emode == ChangeMode.mode.challenge)
 		{
 			if(_iNextLevel < 10)
 				return ("0" + _iNextLevel + "/levelc" + _iLevel);

@@ -43,8 +43,25 @@ public class JavaExporter : MonoBehaviour
 		}
 	}
 
+	// Logs the element layout of levels 1 to _iTotalLevels of _sPathLevels, a row each as
+	// ExportLevels writes them.
 	public void StartExportLevels()
 	{
+		string _result = string.Empty;
+		for(_iActualLevels = 1; _iActualLevels <= _iTotalLevels; _iActualLevels++)
+		{
+			_sFinalPath = _sPathLevels + _iActualLevels;
+			_configLevel = _appController.GetConfigManager().loadLevelWithPathForJ2ME(_sFinalPath);
+
+			_result += "[ ";
+			for(int i = 0; i < _configLevel._eElements.Length; i++)
+			{
+				_result += (int)_configLevel._eElements[i] + ((i < _configLevel._eElements.Length - 1) ? ", " : "]");
+			}
+			if(_iActualLevels < _iTotalLevels)
+				_result += ",\n";
+		}
+		Debug.Log(_result);
 	}
 
 	public void StartExportTexts()
@@ -87,10 +104,10 @@ public class JavaExporter : MonoBehaviour
 			// dumped.
 			for (int j = 1; j < 7; j++) 
 			{
-				if (i==15) 
+				if (i==15 || i==19) 
 				{
-					// Index 15 skips every language tag, so its entry is only an empty string
-					// element.
+					// TextConfig fills neither 15 nor 19, so their entries are only empty string
+					// elements.
 					continue;
 				}
 				_result += _langSK[j];

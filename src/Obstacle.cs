@@ -84,9 +84,8 @@ public class Obstacle : MonoBehaviour
         }
         if (_components._eBrhavior[0] == eBehavior._eRandom)
         {
-            // Integer division maps 0..999 to 0..499, and only 998 and 999 give 499. Left rotation
-            // is therefore chosen 998 times in 1000.
-            _bLeftRotation = Random.Range(0, 1000) / 2 < 499 ? true : false;
+            // Left or right rotation with an even chance.
+            _bLeftRotation = Random.Range(0, 1000) / 2 < 250 ? true : false;
         }
         if (_components._eBrhavior[0] == eBehavior._eMoveRight)
         {

@@ -113,7 +113,10 @@ public class SelectionData {
 						// Padding only adds bytes, so the cipher length is always enough room for
 						// the plain text.
 						byte[] byPlainTextBytes = new byte[byCipherTextBytes.Length];
-						int bytesRead = p_objCryptoStream.Read(byPlainTextBytes, _iOffset, byPlainTextBytes.Length);
+						// A read may return fewer bytes than asked, so it goes on until the stream ends.
+						int bytesRead = 0, iRead;
+						while ((iRead = p_objCryptoStream.Read(byPlainTextBytes, _iOffset + bytesRead, byPlainTextBytes.Length - bytesRead)) > 0)
+							bytesRead += iRead;
 						sResult = Encoding.UTF8.GetString(byPlainTextBytes, _iOffset, bytesRead);
 					}
 				}
@@ -228,7 +231,7 @@ public class SelectionData {
 	public static bool LoadLevelUnlocked(int _iLevelNum){
 		// Each mode keeps its own keys, e.g. "unlocked_rev3". Any mode not listed falls through to
 		// the Arcade keys.
-		if (ChangeMode.instance._emode == ChangeMode.mode.chmode){
+		if (ChangeMode.instance._emode == ChangeMode.mode.challenge){
 			return (PlayerPrefs.GetInt("unlocked_ch"+_iLevelNum) == _UNLOCKED)?true:false;
 		}else if (ChangeMode.instance._emode == ChangeMode.mode.reverse){
 			return (PlayerPrefs.GetInt("unlocked_rev"+_iLevelNum) == _UNLOCKED)?true:false;
@@ -240,7 +243,7 @@ public class SelectionData {
 	}
 	
 	public static void SaveLevelUnlocked(int _iLevelNum){
-		if (ChangeMode.instance._emode == ChangeMode.mode.chmode){
+		if (ChangeMode.instance._emode == ChangeMode.mode.challenge){
 			PlayerPrefs.SetInt("unlocked_ch"+_iLevelNum, _UNLOCKED);
 		}else if (ChangeMode.instance._emode == ChangeMode.mode.reverse){
 			PlayerPrefs.SetInt("unlocked_rev"+_iLevelNum, _UNLOCKED);
@@ -255,7 +258,7 @@ public class SelectionData {
 	public static bool LoadLevelCompleted(int _iLevelNum){
 		// Completion uses separate "completed_" keys holding 2, so a level can be unlocked and
 		// completed at once.
-		if (ChangeMode.instance._emode == ChangeMode.mode.chmode){
+		if (ChangeMode.instance._emode == ChangeMode.mode.challenge){
 			return (PlayerPrefs.GetInt("completed_ch"+_iLevelNum) == _COMPLETED)?true:false;
 		}else if (ChangeMode.instance._emode == ChangeMode.mode.reverse){
 			return (PlayerPrefs.GetInt("completed_rev"+_iLevelNum) == _COMPLETED)?true:false;
@@ -291,7 +294,7 @@ public class SelectionData {
 	}
 
 	public static void SaveLevelCompleted(int _iLevelNum){
-		if (ChangeMode.instance._emode == ChangeMode.mode.chmode){
+		if (ChangeMode.instance._emode == ChangeMode.mode.challenge){
 			PlayerPrefs.SetInt("completed_ch"+_iLevelNum, _COMPLETED);
 		}else if (ChangeMode.instance._emode == ChangeMode.mode.reverse){
 			PlayerPrefs.SetInt("completed_rev"+_iLevelNum, _COMPLETED);

@@ -508,6 +508,9 @@ namespace Host
 
 			GameObject switcher = make("ColorSwitcher", holder);
 			box(switcher, 1.5f, 1.5f);
+			// A second box off the dot's path: the pickup switches the first one off, and the
+			// unloader must still meet the switcher.
+			box(switcher, 1f, 1f).center = new Vector3(10f, 0f, 0f);
 			switcher.AddComponent<ColorSwitch>();
 			make("Sprite", switcher).AddComponent<MeshRenderer>();
 			parts._goColorSwitcher = switcher;

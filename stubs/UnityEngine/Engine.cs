@@ -24,7 +24,7 @@ namespace UnityEngine
 		private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
 		private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		private static readonly List<Object> _toDestroy = new List<Object>();
-		private static HashSet<(Collider, Collider)> _contacts = new HashSet<(Collider, Collider)>();
+		private static List<(Collider, Collider)> _contacts = new List<(Collider, Collider)>();
 		private static HashSet<KeyCode> _pendingKeys = new HashSet<KeyCode>();
 		private static bool _pendingTouch;
 		private static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
@@ -374,7 +374,8 @@ namespace UnityEngine
 						colliders.Add(b);
 			}
 
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> now = new List<(Collider, Collider)>();
+			HashSet<(Collider, Collider)> seen = new HashSet<(Collider, Collider)>();
 			Vector3[] min = new Vector3[colliders.Count], max = new Vector3[colliders.Count];
 			for (int i = 0; i < colliders.Count; i++)
 				colliders[i].GetBounds(out min[i], out max[i]);
@@ -387,22 +388,23 @@ namespace UnityEngine
 					if (colliders[i].gameObject == colliders[j].gameObject)
 						continue;
 					if (min[i].x <= max[j].x && max[i].x >= min[j].x && min[i].y <= max[j].y && max[i].y >= min[j].y
-						&& min[i].z <= max[j].z && max[i].z >= min[j].z)
+						&& min[i].z <= max[j].z && max[i].z >= min[j].z && seen.Add(pair(colliders[i], colliders[j])))
 						now.Add(pair(colliders[i], colliders[j]));
 				}
 			}
 
+			HashSet<(Collider, Collider)> before = new HashSet<(Collider, Collider)>(_contacts);
 			foreach ((Collider, Collider) p in now)
-				trigger(p, _contacts.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+				trigger(p, before.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
 			foreach ((Collider, Collider) p in _contacts)
-				if (!now.Contains(p))
+				if (!seen.Contains(p))
 					trigger(p, "OnTriggerExit");
 			_contacts = now;
 		}
 
 		private static (Collider, Collider) pair(Collider a, Collider b)
 		{
-			return a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+			return a._id < b._id ? (a, b) : (b, a);
 		}
 
 		private static bool touchable(Collider c)

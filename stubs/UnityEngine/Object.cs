@@ -7,8 +7,11 @@ namespace UnityEngine
 {
 	public class Object
 	{
+		private static int _lastId;
 		private string _name = string.Empty;
 		internal bool _destroyed;
+		// Creation order, which keeps the order of trigger messages the same from run to run.
+		internal readonly int _id = ++_lastId;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 

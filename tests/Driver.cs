@@ -13,6 +13,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		UnityEngine.Random.InitState(7);
+		UnityEngine.Screen.width = 1280;
 		Start();
 	}
 
@@ -29,7 +30,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static AppController App { get { return GameObject.Find("1.AppController").GetComponent<AppController>(); } }
-	protected static AppController.eScenes Screen { get { return App._eActualScene; } }
+	protected static AppController.eScenes Current { get { return App._eActualScene; } }
 	protected static DotController Dot { get { return GameObject.Find("MainCharacter").GetComponent<DotController>(); } }
 
 	protected static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
@@ -43,6 +44,20 @@ public abstract class GameTest : IDisposable
 
 	protected static void Wait(float seconds) { Engine.Run(seconds); }
 
+	protected static void Key(KeyCode key)
+	{
+		Commands.Key(key);
+		Engine.Run(1.5f);
+	}
+
+	protected static GameObject Child(string parent, string name)
+	{
+		foreach (Transform t in GameObject.Find(parent).GetComponentsInChildren<Transform>())
+			if (t.name == name)
+				return t.gameObject;
+		return null;
+	}
+
 	// From the menu to level 1 of a mode (1 challenge, 2 swap, 3 reverse), in play.
 	protected static void OpenLevel(string modeButton, string level = "1.Stage/1.Level")
 	{
@@ -51,20 +66,27 @@ public abstract class GameTest : IDisposable
 		Tap(level);
 	}
 
-	// Plays until the game over screen: taps when a look-ahead finds the move safe. Returns the
-	// seconds it took.
-	protected static float PlayToEnd(float limit = 120f)
+	// Plays until the game over screen, tapping when a look-ahead finds the move safe.
+	protected static void PlayToEnd()
+	{
+		Play(() => Current == AppController.eScenes._eSceneGameOver);
+		Wait(1.5f);
+		Assert.Equal(AppController.eScenes._eSceneGameOver, Current);
+	}
+
+	protected static void Play(Func<bool> done, float limit = 90f)
 	{
 		Player player = new Player();
-		float start = Time.time;
-		while (Screen != AppController.eScenes._eSceneGameOver && Time.time - start < limit)
-		{
-			if (Screen == AppController.eScenes._eSceneGame && player.WantsTap())
+		for (float start = Time.time; !done() && Time.time - start < limit; Engine.Step())
+			if (Current == AppController.eScenes._eSceneGame && player.WantsTap())
 				Engine.PressKey(KeyCode.Space);
-			Engine.Step();
-		}
-		Wait(1.5f);
-		return Time.time - start;
+	}
+
+	// Stops tapping until the dot has fallen off the bottom.
+	protected static void FallToEnd()
+	{
+		Wait(6f);
+		Assert.Equal(AppController.eScenes._eSceneGameOver, Current);
 	}
 }
 

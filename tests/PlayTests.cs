@@ -167,6 +167,9 @@ public class PlayTests : GameTest
 		Tap("1.BtnPlay");
 		ArcadeModeSpawner spawner = App._spawner;
 		Assert.Equal(4, spawner._iindex);
+		float[] placed = spawner.activeObjects.ConvertAll(o => o.transform.localPosition.y).ToArray();
+		System.Array.Sort(placed);
+		Assert.Equal(new[] { 8f, 15f, 25f, 32f, 39f, 46f }, placed);
 		Play(() => spawner._iindex >= 9, 60f);
 		Assert.Equal(9, spawner._iindex);
 		Assert.Equal(24, spawner.ObjectPool.Count);

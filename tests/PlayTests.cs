@@ -195,8 +195,13 @@ public class PlayTests : GameTest
 	{
 		OpenLevel("1.BtnChallenge");
 		PlayToEnd();
-		int score = int.Parse(Text("SceneGameOver/Score"));
-		Assert.True(score >= 2);
+		int score = int.Parse(Text("SceneGameOver/Score")), taken = 0;
+		// A small star counts 1, a big one 5.
+		foreach (Star star in App._gameScenes._goSceneGame.GetComponentsInChildren<Star>(true))
+			if (!star.gameObject.activeSelf)
+				taken += star.GetComponentsInChildren<tk2dSprite>(true)[0].spriteName == "star_big" ? 5 : 1;
+		Assert.True(taken >= 2);
+		Assert.Equal(taken, score);
 		Assert.Equal(score, SelectionData.LoadEarnedStas());
 		Tap("SceneGameOver/BtnBack");
 		Key(KeyCode.Escape);

@@ -23,6 +23,7 @@ namespace Host
 			}
 
 			SceneBuilder.Start(prefs);
+			Commands.Show(Console.Out);
 			string line;
 			while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
 				if (!Commands.Execute(line, Console.Out))

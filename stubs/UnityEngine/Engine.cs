@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float frameTime = 1f / 60f;
+		private const float _frameTime = 1f / 60f;
 
 		public static string resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static bool quitRequested;
@@ -60,7 +60,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			int frames = (int)Math.Round(seconds / frameTime);
+			int frames = (int)Math.Round(seconds / _frameTime);
 			for (int i = 0; i < frames && !quitRequested; i++)
 				Step();
 		}
@@ -68,8 +68,8 @@ namespace UnityEngine
 		public static void Step()
 		{
 			_frame++;
-			Time.deltaTime = frameTime;
-			Time.time = (float)(_frame * (double)frameTime);
+			Time.deltaTime = _frameTime;
+			Time.time = (float)(_frame * (double)_frameTime);
 			Input._up = Input._down;
 			Input._down = _pendingKeys;
 			_pendingKeys = new HashSet<KeyCode>();
@@ -366,8 +366,8 @@ namespace UnityEngine
 				if (rb != null && !rb.isKinematic)
 				{
 					if (rb.useGravity)
-						rb.velocity += new Vector3(0f, -9.81f, 0f) * frameTime;
-					go.transform.position += rb.velocity * frameTime;
+						rb.velocity += new Vector3(0f, -9.81f, 0f) * _frameTime;
+					go.transform.position += rb.velocity * _frameTime;
 				}
 				foreach (BoxCollider b in go.GetComponents<BoxCollider>())
 					if (b.enabled)

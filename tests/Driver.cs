@@ -8,7 +8,7 @@ using Xunit;
 // Starts the game as the start program does and plays it as a player would: taps, keys and time.
 public abstract class GameTest : IDisposable
 {
-	protected readonly string _prefs = Path.Combine(Path.GetTempPath(), "colordot-" + Guid.NewGuid() + ".json");
+	protected readonly string _prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 
 	protected GameTest()
 	{

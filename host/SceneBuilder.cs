@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
@@ -315,14 +314,9 @@ namespace Host
 			parts._goBtnCharacters = new GameObject[6];
 			for (int i = 0; i < parts._goBtnCharacters.Length; i++)
 			{
-				GameObject btn = make((i + 1) + ".Character", parts._goScrollContent);
-				make("Sliced", make("Frame", btn)).AddComponent<tk2dSlicedSprite>();
-				ButtonCharComponents c = element<ButtonCharacter>(btn)._components;
-				tk2dUIItem item = btn.AddComponent<tk2dUIItem>();
-				item.target = _goController;
-				item.pressedMessage = "buttonPressed";
-				item.releasedMessage = "buttonReleased";
-				item.clickedMessage = "buttonSelectCharacter";
+				GameObject btn = button<ButtonCharacter>((i + 1) + ".Character", parts._goScrollContent, "buttonSelectCharacter");
+				make("Sliced", btn.transform.GetChild(0).gameObject).AddComponent<tk2dSlicedSprite>();
+				ButtonCharComponents c = btn.GetComponent<ButtonCharacter>()._components;
 				c._goBtnLock = make("Lock", btn);
 				c._goBtnUnlock = make("Unlock", btn);
 				make("Sprite", c._goBtnUnlock).AddComponent<tk2dSprite>();
@@ -447,17 +441,9 @@ namespace Host
 			spawner.player = dot;
 			spawner.Pool = pool;
 			spawner._game = game;
-			spawner.Obstacles = new[]
-			{
-				game._components._goCircle, game._components._goSquare, game._components._goCrossLeft, game._components._goLine,
-				game._components._goCircleDots, game._components._goSquareDots, game._components._goCircleDouble,
-				game._components._goCircleTripple, game._components._goCircleSmall, game._components._goCircleBig,
-				game._components._goCircleDoubleH, game._components._goCircleDoubleV, game._components._goCrossRight,
-				game._components._goSquareBig, game._components._goSquareSmall, game._components._goSquareDotBig,
-				game._components._goSquareDotSmall, game._components._goSquareDotCircle, game._components._goCircleDotDouble,
-				game._components._goCircleDoubleSmallBigH, game._components._goCircleDoubleBigSmallH,
-				game._components._goCrossDouble, game._components._goCircleDotScale, game._components._goCircleDotTripple,
-			};
+			spawner.Obstacles = new GameObject[24];
+			for (int kind = 0; kind < 24; kind++)
+				spawner.Obstacles[kind] = (GameObject)obstacleField(kind).GetValue(game._components);
 			// More switchers than can be in play at once.
 			spawner.Switchers = new GameObject[6];
 			for (int i = 0; i < spawner.Switchers.Length; i++)
@@ -496,15 +482,9 @@ namespace Host
 			GameObject holder = make("Prefabs", root);
 			holder.SetActive(false);
 			GameComponents parts = new GameComponents();
-			Dictionary<string, GameObject> obstacles = new Dictionary<string, GameObject>();
 			for (int kind = 0; kind < 24; kind++)
-			{
-				string name = ((eElementEditor)kind).ToString().Substring(2);
-				obstacles[name] = makeObstacle(name, holder, kind % 2 == 0 ? eBehavior._eLeft : eBehavior._eRight);
-			}
-			foreach (System.Reflection.FieldInfo f in typeof(GameComponents).GetFields())
-				if (f.Name.StartsWith("_go") && obstacles.ContainsKey(f.Name.Substring(3)))
-					f.SetValue(parts, obstacles[f.Name.Substring(3)]);
+				obstacleField(kind).SetValue(parts, makeObstacle(obstacleField(kind).Name.Substring(3), holder,
+					kind % 2 == 0 ? eBehavior._eLeft : eBehavior._eRight));
 
 			GameObject switcher = make("ColorSwitcher", holder);
 			box(switcher, 1.5f, 1.5f);
@@ -520,6 +500,12 @@ namespace Host
 			finish.AddComponent<FinishController>();
 			parts._goFinishLine = finish;
 			return parts;
+		}
+
+		// The GameComponents prefab field of an obstacle kind, e.g. _goCircle for _eCircle.
+		private static System.Reflection.FieldInfo obstacleField(int kind)
+		{
+			return typeof(GameComponents).GetField("_go" + ((eElementEditor)kind).ToString().Substring(2));
 		}
 
 		// A ring of the palette's four colours turning around a star.

@@ -103,8 +103,9 @@ namespace Host
 			foreach (string window in new[] { "WinMessage", "WinMessageSecond" })
 			{
 				GameObject message = GameObject.Find(window);
-				if (message != null && message.GetComponentsInChildren<EasyFontTextMesh>()[0].Text != string.Empty)
-					output.WriteLine("message: " + message.GetComponentsInChildren<EasyFontTextMesh>()[0].Text);
+				string text = message == null ? string.Empty : message.GetComponentsInChildren<EasyFontTextMesh>()[0].Text;
+				if (text != string.Empty)
+					output.WriteLine("message: " + text);
 			}
 			if (app._eActualScene == AppController.eScenes._eSceneGame)
 			{

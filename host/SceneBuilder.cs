@@ -71,7 +71,7 @@ namespace Host
 			scenes._goSceneGameOver = makeGameOver(root);
 
 			_appController._gameScenes = scenes;
-			_appController._spawner = _goController.GetComponent<ArcadeModeSpawner>();
+			_appController._spawner = findIn(root, "ArcadeModeSpawner").GetComponent<ArcadeModeSpawner>();
 
 			ChangeMode mode = changeMode.AddComponent<ChangeMode>();
 			mode._controller = usedCamera.GetComponent<CameraController>();
@@ -294,6 +294,7 @@ namespace Host
 					parts._goButtonLock = make("Lock", btn);
 					parts._goButtonUnlock = make("Unlock", btn);
 					parts._goButtonCheck = make("Check", btn);
+					parts._goButtonCheck.transform.localScale = Vector3.zero;
 				}
 			}
 			return go;
@@ -435,7 +436,8 @@ namespace Host
 			game._swapmode = swap;
 
 			GameObject pool = make("Pool", go);
-			ArcadeModeSpawner spawner = _goController.AddComponent<ArcadeModeSpawner>();
+			// On an object of its own: the Restart message to 1.AppController must not reach it.
+			ArcadeModeSpawner spawner = make("ArcadeModeSpawner", root).AddComponent<ArcadeModeSpawner>();
 			spawner.gameContainer = container;
 			spawner.topScoreLine = top;
 			spawner.player = dot;

@@ -108,6 +108,7 @@ public class MenuTests : GameTest
 		Assert.True(Find<ButtonLevel>("1.Stage/1.Level").IsUnlocked());
 		Assert.False(Find<ButtonLevel>("1.Stage/2.Level").IsUnlocked());
 		Assert.NotNull(GameObject.Find("1.Stage/2.Level/Lock"));
+		Assert.Equal(Vector3.zero, GameObject.Find("1.Stage/2.Level/Check").transform.localScale);
 		Commands.Tap("1.Stage/2.Level");
 		Wait(0.2f);
 		Assert.Equal(AppController.eScenes._eSceneSelectLevel, Current);

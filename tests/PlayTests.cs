@@ -116,6 +116,7 @@ public class PlayTests : GameTest
 		Tap("BtnLevels");
 		Assert.Equal(AppController.eScenes._eSceneSelectLevel, Current);
 		Assert.True(Find<ButtonLevel>("1.Stage/1.Level").IsCompleted());
+		Assert.Equal(Vector3.one, GameObject.Find("1.Stage/1.Level/Check").transform.localScale);
 		Assert.True(Find<ButtonLevel>("1.Stage/2.Level").IsUnlocked());
 		Assert.False(Find<ButtonLevel>("1.Stage/3.Level").IsUnlocked());
 	}
@@ -184,6 +185,11 @@ public class PlayTests : GameTest
 		Assert.True(best > 0f);
 		FallToEnd();
 		Assert.Equal("Game over", Text("SceneGameOver/Title"));
+		Tap("SceneGameOver/BtnRestart");
+		Assert.Equal(AppController.eScenes._eSceneGame, Current);
+		Assert.Equal(3, spawner.activeObjects.FindAll(o => o.GetComponent<Obstacle>() != null).Count);
+		Play(() => GameObject.Find("GameContainer").transform.position.y < -12f);
+		FallToEnd();
 		Tap("SceneGameOver/BtnBack");
 		Assert.Equal(AppController.eScenes._eSceneMenu, Current);
 		Tap("1.BtnPlay");

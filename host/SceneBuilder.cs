@@ -71,7 +71,6 @@ namespace Host
 			scenes._goSceneGameOver = makeGameOver(root);
 
 			_appController._gameScenes = scenes;
-			_appController._spawner = findIn(root, "ArcadeModeSpawner").GetComponent<ArcadeModeSpawner>();
 
 			ChangeMode mode = changeMode.AddComponent<ChangeMode>();
 			mode._controller = usedCamera.GetComponent<CameraController>();
@@ -450,7 +449,7 @@ namespace Host
 			spawner.Switchers = new GameObject[6];
 			for (int i = 0; i < spawner.Switchers.Length; i++)
 				spawner.Switchers[i] = game._components._goColorSwitcher;
-			game.arcadeSpawner = spawner;
+			game.arcadeSpawner = _appController._spawner = spawner;
 
 			GameObject unloader = make("ObjectUnloader", go, 0f, -14f);
 			box(unloader, 40f, 2f, 40f);

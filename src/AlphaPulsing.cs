@@ -4,11 +4,7 @@ public class AlphaPulsing : MonoBehaviour {
 
 
     public tk2dSprite _sprite;
-    /// <summary>
-    /// t is static, so every instance advances and resets the same counter. Only the instance that
-    /// sees it pass 1 swaps its bounds.
-    /// </summary>
-    static float t = 0;
+    float t = 0;
     Color c;
     public float minimum = 0.3f;
     public float maximum = 1.0f;

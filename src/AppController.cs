@@ -378,16 +378,11 @@ public class AppController : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// This toggles the flag instead of setting it. It works as a block only while _bEnableInput is
-	/// true at the start and no two coroutines overlap. If two overlap, the second flips input back
-	/// on early.
-	/// </summary>
 	private IEnumerator PauseInput(float _fDelay)
 	{
-		_bEnableInput = !_bEnableInput;
+		_bEnableInput = false;
 		yield return new WaitForSeconds(_fDelay);
-		_bEnableInput = !_bEnableInput;
+		_bEnableInput = true;
 	}
 
 	/*

@@ -102,11 +102,10 @@ public class ButtonLevel : Button
 				SelectionData.SaveLevelUnlocked (_iLevelNum);
 				_bUnlocked = true;
 				unlockLevel();
-				// Returning here skips hideCheck and setLevelColor, so this first pass keeps the
-				// background colour from the previous state.
-				return;
+				hideCheck();
 			}
-			lockLevel();
+			else
+				lockLevel();
 		}
 
 		setLevelColor();

@@ -72,7 +72,9 @@ public class DotController : MonoBehaviour {
 		_rigidBody.useGravity = false;
 
 		_cCollider = GetComponent<BoxCollider>();
-		_scrShakeCamera = _components._goMainCamera.GetComponent <ShakeCamera>();
+		// InitGame may have run first and chosen the second camera.
+		if(_scrShakeCamera == null)
+			_scrShakeCamera = _components._goMainCamera.GetComponent <ShakeCamera>();
 		_audioSource = GetComponent <AudioSource>();
 		_psExplosion = _components._goExplosion.GetComponent <ParticleSystem>();
 		_tk2dSprite = _components._goSprite.GetComponent <tk2dSprite>();

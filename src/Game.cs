@@ -568,7 +568,10 @@ public class Game : MonoBehaviour
     public void UnPause()
     {
         _dotController.UnPause();
-        _swapmode.EnableThis();
+        if (ChangeMode.instance._emode == ChangeMode.mode.swap)
+        {
+            _swapmode.EnableThis();
+        }
     }
 
     public void Waitfrompause()

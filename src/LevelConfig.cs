@@ -400,12 +400,10 @@ public class LevelConfig : MonoBehaviour
 		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
 		bool bAvoidRandom = false;
-		// Positive types pick their sprite from the value already stored at this position, and
-		// only then store the type. The random branch stores first, then looks up.
 		if (_iType > 0)
 		{
-			sprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName("stvorce/" + _iWarrior[_iPosition]);
 			_iWarrior[_iPosition] = _iType;
+			sprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName("stvorce/" + _iWarrior[_iPosition]);
 		}
 		else
 		{

@@ -47,6 +47,7 @@ public class MessageController : MonoBehaviour {
         }
 
         activate();
+        StopAllCoroutines();
         StartCoroutine(animationSequecny());
     }
 
@@ -57,8 +58,6 @@ public class MessageController : MonoBehaviour {
         _animationSource.Stop();
         playAnimtionClip(_components._animHide);
         yield return new WaitForSeconds(_components._animHide.length);
-        // Hides the whole object again; calling ShowMessage during a running sequence starts a
-        // second coroutine alongside it.
         deactivate();
     }
 

@@ -142,9 +142,7 @@ public class SceneShop : Scene {
 
     public override void Show() {
         ReloadEarnedStars();
-        // Calling the iterator without StartCoroutine creates it but runs none of its body, so
-        // only the direct reload below takes effect here.
-        ShowBottomPanel();
+        StartCoroutine(ShowBottomPanel());
         ReloadCharactersButtons();
 
         Activate();

@@ -178,7 +178,7 @@ public class SelectionData {
 	}
 
 	public static void SaveWarrior(string _sWarriorName, int _iValue){
-		PlayerPrefs.SetInt(_sWarriorName, -1);
+		PlayerPrefs.SetInt(_sWarriorName, _iValue);
 		PlayerPrefs.Save();
 	}
 

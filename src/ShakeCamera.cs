@@ -30,12 +30,10 @@ public class ShakeCamera : MonoBehaviour {
 
 		if(_fShakeIntensity > 0){
 			if(!_bEndScene){
-				// The offset is random and only positive, so the camera jitters up and to the
-				// right of the origin, not around _v3Position.
-				this.transform.position = new Vector3(Random.Range(0f, 0.05f), Random.Range(0f, 0.05f), _v3Position.z);
+				this.transform.position = new Vector3(_v3Position.x + Random.Range(0f, 0.05f), _v3Position.y + Random.Range(0f, 0.05f), _v3Position.z);
 
 			}else{
-				this.transform.position = new Vector3(Random.Range(0f, 3.5f), Random.Range(0f, 3.5f), _v3Position.z);
+				this.transform.position = new Vector3(_v3Position.x + Random.Range(0f, 3.5f), _v3Position.y + Random.Range(0f, 3.5f), _v3Position.z);
 
 			}
  			// With decay 0.2 and intensity 5 the death shake lasts about 25 frames; with decay 0.9

@@ -178,8 +178,7 @@ public class TextConfig : MonoBehaviour {
 		if(_iTxtIdx > TextConfig._TEXT_TOTAL)
 			return _iTmp;
 		
-		// A null cell (ids 15 and 19) throws here instead of returning "NaN".
-		if(_sAllTexts[_iDeviceLanguage,_iTxtIdx].Equals(string.Empty))
+		if(string.IsNullOrEmpty(_sAllTexts[_iDeviceLanguage,_iTxtIdx]))
 			return _iTmp;
 		
 		_iTmp					= _sAllTexts[_iDeviceLanguage,_iTxtIdx];
@@ -206,7 +205,7 @@ public class TextConfig : MonoBehaviour {
 		if(_iTxtIdx > TextConfig._TEXT_TOTAL)
 			return _iTmp;
 		
-		if(_sAllTexts[_iLanguage,_iTxtIdx].Equals(string.Empty))
+		if(string.IsNullOrEmpty(_sAllTexts[_iLanguage,_iTxtIdx]))
 			return _iTmp;
 		
 		_iTmp					= _sAllTexts[_iLanguage,_iTxtIdx];
@@ -233,7 +232,7 @@ public class TextConfig : MonoBehaviour {
 		if(_iTxtIdx > TextConfig._TEXT_TOTAL)
 			return _iTmp;
 		
-		if(_sAllTexts[_iDeviceLanguage,_iTxtIdx].Equals(string.Empty))
+		if(string.IsNullOrEmpty(_sAllTexts[_iDeviceLanguage,_iTxtIdx]))
 			return _iTmp;
 		
 		_iTmp					= _sAllTexts[_iDeviceLanguage,_iTxtIdx];

@@ -149,6 +149,8 @@ public class PlayTests : GameTest
 		Assert.Equal(held, dot.transform.position.y);
 		Wait(1f);
 		Assert.True(dot.transform.position.y < held);
+		// The colour-swap sides stay hidden outside that mode.
+		Assert.False(Find<SpriteRenderer>("SideLeft").enabled);
 		Key(KeyCode.Escape);
 		Assert.Equal(AppController.eScenes._eSceneGamePause, Current);
 		Key(KeyCode.Escape);

@@ -23,6 +23,10 @@ public class RuleTests : GameTest
 		Assert.Equal("Game modes~52", texts.getFullString(TextConfig._TEXT_GAMEMODES));
 		Assert.Equal(24f, texts.getTextHeight(TextConfig._TEXT_RULES));
 		Assert.Equal("NaN", texts.getString(TextConfig._TEXT_TOTAL + 1));
+		// No text is kept for this id.
+		Assert.Equal("NaN", texts.getString(TextConfig._TEXT_ATCHIEVEMENT_ALL));
+		Assert.Equal("NaN", texts.getString(TextConfig._TEXT_ATCHIEVEMENT_ALL, TextConfig._LANG_DE));
+		Assert.Equal("NaN", texts.getFullString(TextConfig._TEXT_ATCHIEVEMENT_ALL));
 		CultureInfo before = CultureInfo.CurrentUICulture;
 		try
 		{
@@ -105,6 +109,35 @@ public class RuleTests : GameTest
 		Assert.Equal(switchers, placed.Length);
 		for (int i = 0; i < switchers; i++)
 			Assert.Equal(heights[i] + 7f, placed[i], 3);
+	}
+
+	[Fact]
+	public void PulsingSpritesEachFadeInAndOutAlike()
+	{
+		tk2dSprite[] sprites = new tk2dSprite[2];
+		for (int i = 0; i < sprites.Length; i++)
+		{
+			GameObject go = new GameObject("Pulsing" + i);
+			sprites[i] = go.AddComponent<tk2dSprite>();
+			go.AddComponent<AlphaPulsing>();
+		}
+		Engine.Run(1.5f);
+		// Up from 0.3 to 1 in the first second, then back down.
+		Assert.Equal(sprites[0].color.a, sprites[1].color.a);
+		Assert.InRange(sprites[0].color.a, 0.6f, 0.7f);
+	}
+
+	[Fact]
+	public void TheDeathShakeJittersAroundTheCamerasOwnPlace()
+	{
+		GameObject camera = new GameObject("ShakenCamera");
+		camera.transform.position = new Vector3(3f, 5f, -10f);
+		ShakeCamera shake = camera.AddComponent<ShakeCamera>();
+		Engine.Step();
+		shake.StartShake();
+		Engine.Step();
+		Assert.InRange(camera.transform.position.x, 3f, 3.05f);
+		Assert.InRange(camera.transform.position.y, 5f, 5.05f);
 	}
 
 	[Theory]

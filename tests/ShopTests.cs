@@ -26,6 +26,13 @@ public class ShopTests : GameTest
 		Tap("3.Character");
 		Assert.Equal(2, SelectionData.LoadSelectedCharacter());
 		Assert.Equal("15", Text("EarnedStars"));
+		SceneShop shop = Find<SceneShop>("SceneShop");
+		shop.Hide();
+		Wait(0.1f);
+		Assert.Equal("hide", Find<Animator>("BottomPanel").lastTrigger);
+		shop.Show();
+		Wait(0.1f);
+		Assert.Equal("show", Find<Animator>("BottomPanel").lastTrigger);
 		Tap("SceneShop/BtnBack");
 		OpenLevel("1.BtnChallenge");
 		Assert.Equal("player/2", Find<tk2dSprite>("MainCharacter/Sprite").spriteName);

@@ -63,8 +63,10 @@ public class ToolTests : GameTest
 		string cipher = SelectionData.Encrypt(plain, "dot-secret", "0123456789abcdef", 32, 0);
 		Assert.NotEqual(plain, cipher);
 		SelectionData.SaveLevel(SelectionData._LEVEL_CLASSIC + 7, cipher);
+		SelectionData.SaveWarrior("warrior_3", 4);
 		Start();
 		Assert.Equal(plain, SelectionData.Decrypt(SelectionData.LoadLevel(SelectionData._LEVEL_CLASSIC + 7), "dot-secret", "0123456789abcdef", 32, 0));
+		Assert.Equal(4, SelectionData.LoadWarrior("warrior_3"));
 	}
 
 	[Fact]

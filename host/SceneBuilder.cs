@@ -272,7 +272,7 @@ namespace Host
 			effect._goLine = make("Mesh", line);
 			effect._goLine.AddComponent<MeshRenderer>();
 			Transform[] points = new Transform[9];
-			for (int i = 0; i < 9; i++)
+			for (int i = 0; i < points.Length; i++)
 				points[i] = make("P" + (i + 1), line, (i % 2) * 4f - 2f, 8f - i * 2f).transform;
 			effect._points = new LinePoints
 			{

@@ -324,7 +324,7 @@ public class AppController : MonoBehaviour
 	//	Funkcia ukoncujuca aplikaciu
 	private void quitApplication()
 	{
-		UnityEngine.Application.Quit();
+		Application.Quit();
 	}
 	
 	/// <summary>
@@ -516,7 +516,7 @@ public class AppController : MonoBehaviour
 	{
 		// Locked levels show the locked message. A level is playable while its number is no higher
 		// than the unlocked count for the current mode.
-		int _iSelectedLevel = _item.transform.transform.GetComponent<ButtonLevel>().GetLevelNum();
+		int _iSelectedLevel = _item.transform.GetComponent<ButtonLevel>().GetLevelNum();
 		
 		if(ChangeMode.instance._emode == ChangeMode.mode.challenge)
 		{
@@ -544,7 +544,7 @@ public class AppController : MonoBehaviour
 		}
 		
 		
-		string _sLevelPath = _item.transform.transform.GetComponent<ButtonLevel>().GetLevelPath();
+		string _sLevelPath = _item.transform.GetComponent<ButtonLevel>().GetLevelPath();
 		swichSoundMenuGame();
 		_scrSceneGame.StartGame(_sLevelPath, _iSelectedLevel);
 		setActualScene(eScenes._eSceneGame, _scrSceneGame, _scrActualScene);	
@@ -568,14 +568,14 @@ public class AppController : MonoBehaviour
 		if(_bEnableMusic)
 		{
 			_bEnableMusic	= !_bEnableMusic;
-			_item.transform.transform.GetComponent<ButtonNavigation>().SoundOff();
+			_item.transform.GetComponent<ButtonNavigation>().SoundOff();
 			SelectionData.SaveMusicSettings(SelectionData._DISABLED);
 			_audioSource.Stop();
 		}
 		else
 		{
 			_bEnableMusic	= !_bEnableMusic;
-			_item.transform.transform.GetComponent<ButtonNavigation>().SoundOn();
+			_item.transform.GetComponent<ButtonNavigation>().SoundOn();
 			SelectionData.SaveMusicSettings(SelectionData._ENABLED);			
 			playAudioClip(_gameScenes._auxMenu);
 		}
@@ -774,14 +774,13 @@ public class AppController : MonoBehaviour
 	//	funkcia pre nedostatok poctu hviezdich
 	private void showNotEnoughtStars()
 	{
-		// 17 and 16 equal TextConfig._TEXT_NO_STARS and _TEXT_LEVEL_LOCKED.
-		_scrMesComponent.ShowMessage(17, eMessageType._eNoStars);
+		_scrMesComponent.ShowMessage(TextConfig._TEXT_NO_STARS, eMessageType._eNoStars);
 	}	
 	
 	//	funkcia pre zobrazenie okienka od zamknutom leveli
 	private void showLockedLevel()
 	{
-		_scrMesComponent.ShowMessage(16, eMessageType._eLockedLevel);
+		_scrMesComponent.ShowMessage(TextConfig._TEXT_LEVEL_LOCKED, eMessageType._eLockedLevel);
 	}	
 
 	/*

@@ -89,8 +89,7 @@ public class SceneShop : Scene {
             Debug.Log("_fntTitle is null");
             return;
         }
-        // Key 7 in the localized text table is used for the page title.
-        _appController.SetLocalizedText(_fntTitle, 7);
+        _appController.SetLocalizedText(_fntTitle, TextConfig._TEXT_SHOP);
     
     }
 

@@ -147,7 +147,7 @@ namespace SimpleJSON {
     public override void Serialize(BinaryWriter aWriter) {
       // Tag 2 marks an object in the binary format; then the count, then each key followed by its
       // node, so readers depend on this exact order.
-      aWriter.Write((byte)2);
+      aWriter.Write((byte)JSONBinaryTag.Class);
       aWriter.Write(m_Dict.Count);
       foreach(string key in m_Dict.Keys) {
         aWriter.Write(key);

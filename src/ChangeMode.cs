@@ -17,7 +17,7 @@ public class ChangeMode : MonoBehaviour {
     public mode _eemode = mode.challenge;
     public Vector3 upper_bounds;
     bool _bdown;
-    int i = 0;
+    int _iNextMode = 0;
     void Awake()
     {
         //Make this a singleton.
@@ -69,7 +69,7 @@ public class ChangeMode : MonoBehaviour {
     }
     public void SetBorderToDefault()
     {
-        end_game_border.transform.position = new Vector3(0.0f,-10.0f,0.0f);
+        end_game_border.transform.position = defaultBorder;
     }
     void Update()
     {
@@ -77,7 +77,7 @@ public class ChangeMode : MonoBehaviour {
         {
             // Held until M is released, so each press advances the mode once.
             _bdown = true;
-            switch (i)
+            switch (_iNextMode)
             {
                 // Cases run 0 to 3 and wrap, so the first press selects challenge, the same as the
                 // starting mode.
@@ -86,22 +86,22 @@ public class ChangeMode : MonoBehaviour {
                     // The setter has already placed the border, so this assignment decides where
                     // it ends up.
                     end_game_border.transform.position = defaultBorder;
-                    i += 1;
+                    _iNextMode += 1;
                     break;
                 case 1:
                     _emode = mode.reverse;
                     end_game_border.transform.position = upper_bounds;
-                    i += 1;
+                    _iNextMode += 1;
                     break;
                 case 2:
                     _emode = mode.swap;
                     end_game_border.transform.position = defaultBorder;
-                    i += 1;
+                    _iNextMode += 1;
                     break;
                 case 3:
                     _emode = mode.arcade;
                     end_game_border.transform.position = defaultBorder;
-                    i = 0;
+                    _iNextMode = 0;
                     break;
             }
         }

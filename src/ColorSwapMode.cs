@@ -40,43 +40,43 @@ public class ColorSwapMode : MonoBehaviour {
         
     }
 
-    public IEnumerator waitAndChangeColor(int i) {
+    public IEnumerator waitAndChangeColor(int iColor) {
         // The sides show the upcoming colour 2.7 s before the dot takes it on.
         yield return new WaitForSeconds(2.7f);
-        if (i == 0){
+        if (iColor == 0){
             Debug.Log("Changing color of DOT to blue " );
             _player.ChangeColor(eColor._eBlue);
         }
-        if (i == 1) {
+        if (iColor == 1) {
             Debug.Log("Changing color of DOT to green ");
             _player.ChangeColor(eColor._eGreen);
         }
-        if (i == 2) {
+        if (iColor == 2) {
             Debug.Log("Changing color of DOT to red ");
             _player.ChangeColor(eColor._eRed);
         }
-        if (i == 3) {
+        if (iColor == 3) {
             Debug.Log("Changing color of DOT to yellow ");
             _player.ChangeColor(eColor._eYellow);
         }
 
     }
-    internal void changeSidesColor(int v) {
+    internal void changeSidesColor(int iColor) {
         // Any value outside 0 to 3 leaves the sides black.
         Color col = Color.black;
-        if (v == 0) {
+        if (iColor == 0) {
             col = Color.blue;
             Debug.Log("Changing Color to : blue ");
         }
-        if (v == 1) {
+        if (iColor == 1) {
             col = Color.green;
             Debug.Log("Changing Color to : green ");
         }
-        if (v == 2) {
+        if (iColor == 2) {
             col = Color.red;
             Debug.Log("Changing Color to : red ");
         }
-        if (v == 3) {
+        if (iColor == 3) {
             col = Color.yellow;
             Debug.Log("Changing Color to : yellow ");
         }

@@ -71,27 +71,27 @@ public class ExportLevels : MonoBehaviour {
 		string _sLevelPath = string.Empty;
 		// Inverse of the 20-per-stage rule, e.g. level 45 gives stage ((44)/20)+1 = 3, path
 		// "03/levelc45" in challenge.
-		int _iNextLevel = ((_iLevel - 1) / 20) + 1;
+		int _iStage = ((_iLevel - 1) / 20) + 1;
 		if(ChangeMode.instance._emode == ChangeMode.mode.challenge)
 		{
-			if(_iNextLevel < 10)
-				return ("0" + _iNextLevel + "/levelc" + _iLevel);
+			if(_iStage < 10)
+				return ("0" + _iStage + "/levelc" + _iLevel);
 			else
-				return (_iNextLevel + "/levelc" + _iLevel);
+				return (_iStage + "/levelc" + _iLevel);
 		}
 		else if(ChangeMode.instance._emode == ChangeMode.mode.swap)
 		{
-			if(_iNextLevel < 10)
-				return ("0" + _iNextLevel + "/levels" + _iLevel);
+			if(_iStage < 10)
+				return ("0" + _iStage + "/levels" + _iLevel);
 			else
-				return (_iNextLevel + "/levels" + _iLevel);
+				return (_iStage + "/levels" + _iLevel);
 		}
 		else if(ChangeMode.instance._emode == ChangeMode.mode.reverse)
 		{
-			if(_iNextLevel < 10)
-				return ("0" + _iNextLevel + "/levelr" + _iLevel);
+			if(_iStage < 10)
+				return ("0" + _iStage + "/levelr" + _iLevel);
 			else
-				return (_iNextLevel + "/levelr" + _iLevel);
+				return (_iStage + "/levelr" + _iLevel);
 		}
 
 		return _sLevelPath;
@@ -106,9 +106,8 @@ public class ExportLevels : MonoBehaviour {
 		{
 			if(i == _configLevel._eElements.Length - 1)
 			{
-				// Level 200 is treated as the last level and gets no trailing comma; this must
-				// match _iTotalLevels.
-				if(_iLvlId != 200)
+				// The last level gets no trailing comma.
+				if(_iLvlId != _iTotalLevels)
 					_sRow += (int)(_configLevel._eElements[i]) + "],\n";
 				else
 					_sRow += (int)(_configLevel._eElements[i]) + "]";

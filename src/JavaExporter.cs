@@ -69,34 +69,33 @@ public class JavaExporter : MonoBehaviour
 		_appController.GetConfigManager().Init();
 		_configText = _appController.GetConfigManager()._confText;
 
-		string[] _langSK = new string[7];
-		string[] _langSK2 = new string[7];
+		string[] _langBegin = new string[7];
+		string[] _langEnd = new string[7];
 		string _beginStr = "\n\t<string id=\"\" index=\"\">" ;
 		string _endStr = "\n\t</string>\n";
 		string _result = string.Empty;
-		_langSK[0] = "\n\t\t<sk>";
-		_langSK2[0] = "</sk>";
+		_langBegin[0] = "\n\t\t<sk>";
+		_langEnd[0] = "</sk>";
 
-		_langSK[1] = "\n\t\t<en>";
-		_langSK2[1] = "</en>";
+		_langBegin[1] = "\n\t\t<en>";
+		_langEnd[1] = "</en>";
 
-		_langSK[2] = "\n\t\t<de>";
-		_langSK2[2] = "</de>";
+		_langBegin[2] = "\n\t\t<de>";
+		_langEnd[2] = "</de>";
 
-		_langSK[3] = "\n\t\t<fr>";
-		_langSK2[3] = "</fr>";
+		_langBegin[3] = "\n\t\t<fr>";
+		_langEnd[3] = "</fr>";
 
-		_langSK[4] = "\n\t\t<pt>";
-		_langSK2[4] = "</pt>";
+		_langBegin[4] = "\n\t\t<pt>";
+		_langEnd[4] = "</pt>";
 
-		_langSK[5] = "\n\t\t<es>";
-		_langSK2[5] = "</es>";
+		_langBegin[5] = "\n\t\t<es>";
+		_langEnd[5] = "</es>";
 
-		_langSK[6] = "\n\t\t<it>";
-		_langSK2[6] = "</it>";
+		_langBegin[6] = "\n\t\t<it>";
+		_langEnd[6] = "</it>";
 
-		// Dumps a fixed 23 text ids, 0 to 22, whatever the text config holds.
-		for(int i = 0; i < 23; i++) 
+		for(int i = 0; i < TextConfig._TEXT_TOTAL; i++) 
 		{
 			_result += _beginStr;
 
@@ -110,10 +109,10 @@ public class JavaExporter : MonoBehaviour
 					// elements.
 					continue;
 				}
-				_result += _langSK[j];
+				_result += _langBegin[j];
 				// Newlines become spaces so each translation stays on one line of its tag.
 				_result += _configText.getString(i,j).Replace("\n"," ");
-				_result += _langSK2[j];
+				_result += _langEnd[j];
 			}
 
 			_result += _endStr;

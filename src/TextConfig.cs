@@ -168,22 +168,22 @@ public class TextConfig : MonoBehaviour {
 		if(!_bInited)
 			init();
 		
-		string _iTmp	= "NaN"; 
+		string _sText	= "NaN"; 
 		
 		// Only the upper bound is checked, with '>' rather than '>='. Negative indices, or an
 		// index equal to the table size, still reach the array access.
 		if(_iDeviceLanguage > TextConfig._LANG_TOTAL)
-			return _iTmp;
+			return _sText;
 		
 		if(_iTxtIdx > TextConfig._TEXT_TOTAL)
-			return _iTmp;
+			return _sText;
 		
 		if(string.IsNullOrEmpty(_sAllTexts[_iDeviceLanguage,_iTxtIdx]))
-			return _iTmp;
+			return _sText;
 		
-		_iTmp					= _sAllTexts[_iDeviceLanguage,_iTxtIdx];
+		_sText					= _sAllTexts[_iDeviceLanguage,_iTxtIdx];
 		
-		string [] _sTmp	  		= _iTmp.Split('~');
+		string [] _sTmp	  		= _sText.Split('~');
 		
 		return _sTmp[0];
 	}
@@ -197,20 +197,20 @@ public class TextConfig : MonoBehaviour {
 		if(!_bInited)
 			init();
 		
-		string _iTmp	= "NaN"; 
+		string _sText	= "NaN"; 
 		
 		if(_iLanguage > TextConfig._LANG_TOTAL)
-			return _iTmp;
+			return _sText;
 		
 		if(_iTxtIdx > TextConfig._TEXT_TOTAL)
-			return _iTmp;
+			return _sText;
 		
 		if(string.IsNullOrEmpty(_sAllTexts[_iLanguage,_iTxtIdx]))
-			return _iTmp;
+			return _sText;
 		
-		_iTmp					= _sAllTexts[_iLanguage,_iTxtIdx];
+		_sText					= _sAllTexts[_iLanguage,_iTxtIdx];
 		
-		string [] _sTmp	  		= _iTmp.Split('~');
+		string [] _sTmp	  		= _sText.Split('~');
 		
 		return _sTmp[0];
 	}
@@ -224,20 +224,20 @@ public class TextConfig : MonoBehaviour {
 		if(!_bInited)
 			init();
 		
-		string _iTmp	= "NaN"; 
+		string _sText	= "NaN"; 
 		
 		if(_iDeviceLanguage > TextConfig._LANG_TOTAL)
-			return _iTmp;
+			return _sText;
 		
 		if(_iTxtIdx > TextConfig._TEXT_TOTAL)
-			return _iTmp;
+			return _sText;
 		
 		if(string.IsNullOrEmpty(_sAllTexts[_iDeviceLanguage,_iTxtIdx]))
-			return _iTmp;
+			return _sText;
 		
-		_iTmp					= _sAllTexts[_iDeviceLanguage,_iTxtIdx];
+		_sText					= _sAllTexts[_iDeviceLanguage,_iTxtIdx];
 	
-		return _iTmp;
+		return _sText;
 	}
 	
 	/// <summary>
@@ -249,7 +249,7 @@ public class TextConfig : MonoBehaviour {
 		if(!_bInited)
 			init();
 		
-		float _iTxtSize			= 0.0f;
+		float _fTxtSize			= 0.0f;
 		
 		string _sTmp 			= getFullString(_iTmpIdx);
 		
@@ -261,10 +261,10 @@ public class TextConfig : MonoBehaviour {
 			
 			if(_sTmp2.Length > 1)
 			{
-				float.TryParse(_sTmp2[1].ToString(),out _iTxtSize);
+				float.TryParse(_sTmp2[1].ToString(),out _fTxtSize);
 			}
 		}
 		
-		return _iTxtSize;
+		return _fTxtSize;
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 using System;
 using System.Collections.Generic;
 
@@ -114,9 +113,9 @@ public class ArcadeModeSpawner : MonoBehaviour {
 	public GameObject GetRandomObjectFromPool(List<GameObject> objectList){
         
 		// An empty list makes Range return 0 and the indexing then throws.
-		var random = UnityEngine.Random.Range (0, Enumerable.Count(objectList));
+		var iRandomIndex = UnityEngine.Random.Range (0, objectList.Count);
 
-		return objectList[random];
+		return objectList[iRandomIndex];
 	}
 
     public GameObject RecursiveLookUp(List<GameObject> objectList) {
@@ -184,7 +183,7 @@ public class ArcadeModeSpawner : MonoBehaviour {
 		                                       transform.rotation);
 		_iindex++;
 		newObstacle.transform.position = new Vector3(newObstacle.transform.position.x,
-		                                             (_iindex * (14)),
+		                                             _iindex * 14,
 		                                             newObstacle.transform.position.z);
         Debug.Log(newObstacle.transform.position.y);
 		newObstacle.GetComponent<Obstacle>().Init(_game);

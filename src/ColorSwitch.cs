@@ -61,7 +61,7 @@ public class ColorSwitch : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider other){
-        if (other.gameObject.gameObject.GetComponent<Obstacle>()) {
+        if (other.gameObject.GetComponent<Obstacle>()) {
             Debug.Log("Deactivated due to collision");
             Deactivate();
         }

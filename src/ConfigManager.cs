@@ -111,10 +111,8 @@ public class ConfigManager : MonoBehaviour {
 
 
   public LevelConfig loadLevelWithPathForJ2ME(string _sPath) {
-    LevelConfigData levelData = new LevelConfigData();
-    
     // Unlike loadLevelWithPath, _sPath here is the full Resources path with no mode prefix.
-    levelData = Resources.Load(_sPath, typeof(LevelConfigData)) as LevelConfigData;
+    LevelConfigData levelData = Resources.Load(_sPath, typeof(LevelConfigData)) as LevelConfigData;
 
     _confLevel.loadLevelFromAssetData(levelData, _confGame);
 

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class ElementComponents
 {
-    [HeaderAttribute("Element Components")]
+    [Header("Element Components")]
     public GameObject _goSprite;
 
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class Game : MonoBehaviour
 {
-    [HeaderAttribute("Loaders/Unloaders")]
+    [Header("Loaders/Unloaders")]
     public ArcadeModeSpawner arcadeSpawner;
     public ObjectUnloader objectUnloader;
     public GameObject[] sides;
@@ -427,8 +427,7 @@ public class Game : MonoBehaviour
     {
         // Repeats the obstacle calculation for the same index, so a switcher is always 7 units
         // above its obstacle in either mode. For index 0 in normal mode that is 12.75 + 7 = 19.75.
-        Vector3 vResult = new Vector3(0, getObstaclePostion2(_iPosition).y + 7, -1f);
-        return vResult;
+        return new Vector3(0, getObstaclePostion2(_iPosition).y + 7, -1f);
     }
 
     private float getObstacleOffset(eElementEditor _eNextElement)
@@ -557,9 +556,7 @@ public class Game : MonoBehaviour
     //pause
     public void Pause()
     {
-        // The double negation applies Unity's object-to-bool test, so this is false for a
-        // destroyed controller as well as a null one.
-        if (!!_dotController)
+        if (_dotController)
         {
             Waitfrompause();
             

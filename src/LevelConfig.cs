@@ -36,16 +36,16 @@ public class LevelConfig : MonoBehaviour
 	{
 		// The flag is set to true first and only cleared on the early returns, so a failed load
 		// leaves _bLevelWasLoaded false and the previous arrays and _confGame untouched.
-		bool bResult = _bLevelWasLoaded = true;
+		_bLevelWasLoaded = true;
 		if (_scrLevelData == null)
 		{
-			bResult = _bLevelWasLoaded = false;
-			return bResult;
+			_bLevelWasLoaded = false;
+			return _bLevelWasLoaded;
 		}
 		if (_scrConfGame == null)
 		{
-			bResult = _bLevelWasLoaded = false;
-			return bResult;
+			_bLevelWasLoaded = false;
+			return _bLevelWasLoaded;
 		}
 
 		_confGame = _scrConfGame;
@@ -53,7 +53,6 @@ public class LevelConfig : MonoBehaviour
 		// element count and _iTOTAL_COLS is fixed at 1. With 8 elements the grid is 1 by 8.
 		_iTOTAL_ROWS = _scrLevelData._eElements.Length;
 		_iTOTAL_COLS = 1;
-		bool bTutorial = SelectionData.LoadTurorial();
 
 		// Each array is sized from its own source array, so the four arrays may differ in length,
 		// and code indexing them by row must not assume they match _eElements.
@@ -111,7 +110,7 @@ public class LevelConfig : MonoBehaviour
 	//========================================================================================================================================
 	private bool isBlankTile(int _type)
 	{
-		if (-1 == _type)
+		if (_type == -1)
 		{
 			return true;
 		}
@@ -163,7 +162,6 @@ public class LevelConfig : MonoBehaviour
 		_v3AllGameObjectPosition = new Vector3[(_iTOTAL_COLS + _confGame._iDefIntVal), (_iTOTAL_ROWS + _confGame._iDefIntVal)];
 		_v3AllStaticObjectPosition = new Vector3[(_iTOTAL_COLS + _confGame._iDefIntVal), (_iTOTAL_ROWS + _confGame._iDefIntVal)];
 		_iLevelWorld = new int[_iTOTAL_COLS, _iTOTAL_ROWS];
-		int iTotalTilesCount = _iTOTAL_COLS * _iTOTAL_ROWS;
 
 		createSimpleWorld();
 		initAllPositions();
@@ -367,14 +365,13 @@ public class LevelConfig : MonoBehaviour
 	{
 		// Only the tile and shadow objects are destroyed; block and gem layer objects are left to
 		// their owners.
-		UnityEngine.Object.Destroy(_goGameWorldStatic);
-		UnityEngine.Object.Destroy(_goGameWorldStaticShadow);
+		Destroy(_goGameWorldStatic);
+		Destroy(_goGameWorldStaticShadow);
 	}
 
 	private void createLevelWarriorQuickView(int _iX, int _iY, int _iType, int _iPosition)
 	{
 		tk2dBatchedSprite sprite = new tk2dBatchedSprite();
-		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
 		// Sprite names follow the pattern "animation_<value>_0", so each _iWarrior value needs a
 		// matching sprite in the collection.
@@ -397,9 +394,8 @@ public class LevelConfig : MonoBehaviour
 	private void createLevelWarriorQuickViewBg(int _iX, int _iY, int _iType, int _iPosition)
 	{
 		tk2dBatchedSprite sprite = new tk2dBatchedSprite();
-		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
-		bool bAvoidRandom = false;
+		bool bBlankTile = false;
 		if (_iType > 0)
 		{
 			_iWarrior[_iPosition] = _iType;
@@ -411,7 +407,7 @@ public class LevelConfig : MonoBehaviour
 			// scale like the default negative type.
 			if (_iType == -1)
 			{
-				bAvoidRandom = true;
+				bBlankTile = true;
 			}
 			// The upper bound is exclusive, so the sprite suffix is 0 to 3 and the collection
 			// needs "stvorce/0" to "stvorce/3".
@@ -422,7 +418,7 @@ public class LevelConfig : MonoBehaviour
 		sprite.name = string.Empty + _iX + "_" + _iY;
 		sprite.relativeMatrix.SetTRS(_v3AllStaticObjectPosition[_iX, _iY], Quaternion.identity, Vector3.one);
 
-		if (_iType == _confGame._iDefNegIntVal || bAvoidRandom)
+		if (_iType == _confGame._iDefNegIntVal || bBlankTile)
 		{
 			sprite.localScale = _confGame._v3ScaleInv;
 			sprite.baseScale = _confGame._v3ScaleInv;
@@ -437,7 +433,6 @@ public class LevelConfig : MonoBehaviour
 	private void createStaticGameWorldObject(int _iX, int _iY, int _iType, int _iPosition)
 	{
 		tk2dBatchedSprite sprite = new tk2dBatchedSprite();
-		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
 		sprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName(_confGame._sStaticGameObjName);
 		sprite.name = string.Empty + _iX + "_" + _iY;
@@ -458,7 +453,6 @@ public class LevelConfig : MonoBehaviour
 	private void createStaticGameWorldTile(int _iX, int _iY, int _iType, int _iPosition)
 	{
 		tk2dBatchedSprite sprite = new tk2dBatchedSprite();
-		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
 		sprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName("selection2_stvorce");
 		sprite.name = string.Empty + _iX + "_" + _iY;
@@ -510,7 +504,6 @@ public class LevelConfig : MonoBehaviour
 	private void createStaticBlockGameWorldObject(int _iX, int _iY, int _iType, int _iPosition)
 	{
 		tk2dBatchedSprite sprite = new tk2dBatchedSprite();
-		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
 		// Block sprites are numbered from type 2, so type 5 uses suffix 3. Types below 2 fall back
 		// to suffix 0 and are treated as type 0 for scaling.
@@ -549,7 +542,6 @@ public class LevelConfig : MonoBehaviour
 	private void createStaticJewelGameWorldObject(int _iX, int _iY, int _iType, int _iBonus, int _iPosition)
 	{
 		tk2dBatchedSprite sprite = new tk2dBatchedSprite();
-		Vector3 vPosition = _v3AllStaticObjectPosition[_iX, _iY];
 		sprite.spriteCollection = _tk2dSpriteCollection;
 
 		// The passed type is replaced with a random gem from 0 to 5. The loop rerolls until it
@@ -667,7 +659,7 @@ public class LevelConfig : MonoBehaviour
 	{
 		float fScale = getWorldScale();
 		// x and y use the world scale; z takes _iDefIntVal so depth is not shrunk with the grid.
-		_v3ScaledVector = new Vector3(fScale, fScale, (float)_confGame._iDefIntVal);
+		_v3ScaledVector = new Vector3(fScale, fScale, _confGame._iDefIntVal);
 	}
 	//========================================================================================================================================
 	public Vector3 _v3ActivateJewelPosition = new Vector3(0, 0, 0);

@@ -69,7 +69,7 @@ public class Obstacle : MonoBehaviour
         // For dots, one marker per element is rebuilt from the elements' own world positions.
         if (_components._eBrhavior[0] == eBehavior._eDots)
         {
-            _components._v3Positions = new Vector3[this._elements.Length];
+            _components._v3Positions = new Vector3[_elements.Length];
         }
 
         for (int i = 0; i < _elements.Length; i++)
@@ -227,7 +227,7 @@ public class Obstacle : MonoBehaviour
     /// Passing true moves toward +x. x stays within -14.5 to 0, because reaching either end jumps
     /// the part to the other end, checked both before and after the step. z is forced to 0.
     /// </summary>
-    private void updateSimpleMove(GameObject _goTmpObstacle, bool _bLeftRot, eBevSpeed _eSpeed)
+    private void updateSimpleMove(GameObject _goTmpObstacle, bool _bMoveRight, eBevSpeed _eSpeed)
     {
         // 0.5 is the fallback for an unmatched speed. Slow at 60 fps is 3 units per second, about
         // 4.8 s to cross the 14.5 span.
@@ -239,7 +239,7 @@ public class Obstacle : MonoBehaviour
         else if (_eSpeed == eBevSpeed._eHigh)
             _speedMove = 0.5f;
         float _speedMoveh=0f;
-        if (_bLeftRot)
+        if (_bMoveRight)
         {
             if (_goTmpObstacle.transform.position.x >= 0)
             {
@@ -285,7 +285,7 @@ public class Obstacle : MonoBehaviour
     /// </summary>
     public void HideMe()
     {
-        this.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public void ShakeCamera()

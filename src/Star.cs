@@ -10,7 +10,7 @@ public class Star : MonoBehaviour {
 	public Color c;
 	private void Start () {
 		// The second child starts hidden, and nothing shown here turns it on again.
-		this.transform.GetChild (1).transform.gameObject.SetActive (false);
+		this.transform.GetChild (1).gameObject.SetActive (false);
 		GetComponent<BoxCollider> ().size = new Vector3 (1.5f, 1.5f, 10);
 
 		// Range(1,100) returns 1 to 99; the values 2 to 12 make a big star, 11 out of 99, about
@@ -19,11 +19,11 @@ public class Star : MonoBehaviour {
 
 		if (bonus > 1 && bonus < 13) {
 			_bBigScore = true;
-			this.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_big");
+			this.transform.GetChild (0).gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_big");
 
 		}else{
 			_bBigScore = false;
-			this.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_small");
+			this.transform.GetChild(0).gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_small");
 		}
 
 	}
@@ -81,11 +81,11 @@ public class Star : MonoBehaviour {
 
 		if (bonus > 1 && bonus < 13) {
 			_bBigScore = true;
-			this.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_big");
+			this.transform.GetChild (0).gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_big");
 
 		}else{
 			_bBigScore = false;
-			this.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_small");
+			this.transform.GetChild(0).gameObject.GetComponent<tk2dSprite> ().SetSprite ("star_small");
 		}
 
         _shouldReset = false;

@@ -59,8 +59,7 @@ public class AudioVideoComponent : MonoBehaviour {
     }
 
     public virtual IEnumerator WaitToShow() { 
-         // Delay is read when the coroutine resumes, so a delay set after the call but before this
-         // line is still not used; it is read once at start.
+         // The delay is read once, when the coroutine starts.
          yield return new WaitForSeconds(_fShowDelay);
          Show();
     }

@@ -54,8 +54,8 @@ public class LoseEffect : MonoBehaviour {
 
         _v3Position = _components._goMainCamera.transform.position;
         
-        // Overrides the field initial values; ResetShake later sets 0.2 and 2 again, so only the
-        // first shake uses these.
+        // Overrides the field initial values; every shake calls ResetShake first, which sets 0.2
+        // and 2 again.
         _fShakeDecay = 0.05f;
         _fShakeIntensity = 10f;
 

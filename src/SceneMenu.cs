@@ -52,8 +52,8 @@ public class SceneMenu : Scene {
         _scrBtnShop = _components._goBtnShop.GetComponent<ButtonNavigation>();
         _scrGameModes = _components._goGameModes.GetComponent<ButtonNavigation>();
         _scrUnvLogo = _components._goLogo.GetComponent<UniveralComponents>();
-        // Overwrites whatever array was assigned in the inspector with every GameModesTextScript
-        // found under this object, including inactive ones.
+        // Overwrites whatever array was assigned in the inspector with every active
+        // GameModesTextScript found under this object.
         textscripts = GetComponentsInChildren<GameModesTextScript>();
       
        
